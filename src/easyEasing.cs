@@ -748,9 +748,10 @@ namespace ElleDor.EasyEasing
 			} else {
 				percentage = 0;
 			}
-			// Snapping to exactly 0 or 1 lands the last frame on the start or end value. For
-			// example, 0.98 becomes 1, so easeNone returns exactly b + c.
+			// Snapping to exactly 0 or 1 lands the last frame on the start or end value, and
+			// onUpdate receives it. For example, 0.98 becomes 1, so easeNone returns exactly b + c.
 			doTween();
+			doCallbacks("onUpdate");
 			
 			switch(looptype) {
 				case LoopType.none:

@@ -64,7 +64,7 @@ public class EasingTests {
 	}
 
 	[Fact]
-	public void Value_tweens_send_each_value_to_onUpdate() {
+	public void Value_tweens_send_each_value_to_onUpdate_up_to_the_end_value() {
 		Receiver color = Object(), value = Object(), vector = Object();
 		easyEasing.ColorTo(color.gameObject, easyEasing.Params("from", new Color(0, 0, 0, 1), "to", new Color(1, 2, 4, 0),
 			"onUpdate", "OnValue"));
@@ -75,6 +75,9 @@ public class EasingTests {
 		Assert.Equal(new[] { "RGBA(0.00, 0.00, 0.00, 1.00)", "RGBA(0.25, 0.50, 1.00, 0.75)" }, Texts(color.updates.Take(2)));
 		Assert.Equal(new object[] { 10f, 7f, 4f, 1f }, value.updates.Take(4));
 		Assert.Equal(new[] { "(0.00, 0.00, 3.00)", "(0.50, -0.50, 3.00)" }, Texts(vector.updates.Take(2)));
+		Assert.Equal(new Color(1, 2, 4, 0), color.updates.Last());
+		Assert.Equal(-2f, value.updates.Last());
+		Assert.Equal(new Vector3(2, -2, 3), vector.updates.Last());
 	}
 
 	[Fact]
