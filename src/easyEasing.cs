@@ -142,6 +142,11 @@ namespace ElleDor.EasyEasing
 			} else {
 				easingType = "linear";
 			}
+			if(tweenArgs.Contains("loopType")) {
+				looptype = (LoopType) tweenArgs["loopType"];
+			} else {
+				looptype = LoopType.none;
+			}
 			if(tweenArgs.Contains("delay")) {
 				// Unboxing needs an exact match, so delay and duration must be passed as float
 				// (2f, not 2). An int or double throws InvalidCastException.
@@ -161,7 +166,10 @@ namespace ElleDor.EasyEasing
 		
 		public void setupTween () {
 			getEasingMethod ();
-			getTweenType ();
+			// A reversed pass keeps the start and change, so it runs back over the same path.
+			if(!reverse) {
+				getTweenType ();
+			}
 			isRunning = true;
 		}
 		
@@ -780,8 +788,8 @@ namespace ElleDor.EasyEasing
 				StartCoroutine("Start");
 				break;
 			case LoopType.pingPong:
-				// Flips direction and restarts after the delay. setupTween then rebuilds the start
-				// from the current transform.
+				// Flips direction and restarts after the delay. setupTween rebuilds the start from
+				// the current transform only for a forward pass.
 				reverse = !reverse;
 				time = 0;
 				StartCoroutine("Start");

@@ -133,6 +133,26 @@ public class EasingTests {
 		Assert.Null(own.gameObject.GetComponent<easyEasing>());
 	}
 
+	static float[] X(Receiver r) => r.updates.Select(v => ((Vector3) v).x).ToArray();
+
+	[Fact]
+	public void PingPong_goes_back_and_forth_between_start_and_end() {
+		Receiver r = Object();
+		easyEasing.MoveTo(r.gameObject, easyEasing.Params("position", new Vector3(4, 0, 0), "duration", 0.5f,
+			"loopType", easyEasing.LoopType.pingPong, "onUpdate", "OnValue"));
+		Frames(13);
+		Assert.Equal(new float[] { 0, 2, 4, 4, 2, 0, 0, 2, 4 }, X(r));
+	}
+
+	[Fact]
+	public void Repeat_starts_over_from_the_same_start_each_pass() {
+		Receiver r = Object(1);
+		easyEasing.MoveBy(r.gameObject, easyEasing.Params("position", new Vector3(2, 0, 0), "duration", 0.5f,
+			"loopType", easyEasing.LoopType.repeat, "onUpdate", "OnValue"));
+		Frames(13);
+		Assert.Equal(new float[] { 1, 2, 3, 1, 2, 3, 1, 2, 3 }, X(r));
+	}
+
 	[Fact]
 	public void Params_pairs_names_with_values_and_an_odd_count_gives_null() {
 		Hashtable args = easyEasing.Params("duration", 2f, "delay", 1f);
