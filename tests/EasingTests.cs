@@ -24,7 +24,7 @@ public class EasingTests {
 		}
 	}
 
-	static Receiver Object(float x = 0) {
+	static Receiver NewReceiver(float x = 0) {
 		GameObject go = new GameObject("test");
 		go.transform.position = new Vector3(x, 0, 0);
 		return go.AddComponent<Receiver>();
@@ -36,7 +36,7 @@ public class EasingTests {
 	public void MoveTo_reaches_the_world_position_or_with_isLocal_the_local_one() {
 		GameObject parent = new GameObject("parent");
 		parent.transform.position = new Vector3(10, 0, 0);
-		Receiver world = Object(), local = Object();
+		Receiver world = NewReceiver(), local = NewReceiver();
 		world.transform.parent = local.transform.parent = parent.transform;
 		easyEasing.MoveTo(world.gameObject, easyEasing.Params("position", new Vector3(4, 0, 0), "duration", 1f));
 		easyEasing.MoveTo(local.gameObject, easyEasing.Params("position", new Vector3(4, 0, 0), "duration", 1f, "isLocal", true));
@@ -47,7 +47,7 @@ public class EasingTests {
 
 	[Fact]
 	public void MoveBy_adds_the_offset_to_the_start() {
-		Receiver r = Object(1);
+		Receiver r = NewReceiver(1);
 		easyEasing.MoveBy(r.gameObject, easyEasing.Params("position", new Vector3(2, -1, 0), "duration", 1f));
 		Frames(7);
 		Assert.Equal("(3.00, -1.00, 0.00)", r.transform.position.ToString());
@@ -55,7 +55,7 @@ public class EasingTests {
 
 	[Fact]
 	public void ScaleTo_and_ScaleBy_bring_localScale_to_the_scale_or_add_it() {
-		Receiver to = Object(), by = Object();
+		Receiver to = NewReceiver(), by = NewReceiver();
 		easyEasing.ScaleTo(to.gameObject, easyEasing.Params("scale", new Vector3(3, 2, 1), "duration", 1f));
 		easyEasing.ScaleBy(by.gameObject, easyEasing.Params("scale", new Vector3(3, 2, 1), "duration", 1f));
 		Frames(7);
@@ -65,7 +65,7 @@ public class EasingTests {
 
 	[Fact]
 	public void Value_tweens_send_each_value_to_onUpdate_up_to_the_end_value() {
-		Receiver color = Object(), value = Object(), vector = Object();
+		Receiver color = NewReceiver(), value = NewReceiver(), vector = NewReceiver();
 		easyEasing.ColorTo(color.gameObject, easyEasing.Params("from", new Color(0, 0, 0, 1), "to", new Color(1, 2, 4, 0),
 			"onUpdate", "OnValue"));
 		easyEasing.ValueTo(value.gameObject, easyEasing.Params("from", 10f, "to", -2f, "onUpdate", "OnValue"));
@@ -82,7 +82,7 @@ public class EasingTests {
 
 	[Fact]
 	public void EaseType_picks_the_curve_by_name_and_an_unknown_name_is_linear() {
-		Receiver quad = Object(), unknown = Object();
+		Receiver quad = NewReceiver(), unknown = NewReceiver();
 		easyEasing.ValueTo(quad.gameObject, easyEasing.Params("from", 0f, "to", 1f, "onUpdate", "OnValue", "easeType", "easeInQuad"));
 		easyEasing.ValueTo(unknown.gameObject, easyEasing.Params("from", 0f, "to", 1f, "onUpdate", "OnValue", "easeType", "bounce"));
 		Frames(6);
@@ -107,7 +107,7 @@ public class EasingTests {
 
 	[Fact]
 	public void Delay_passes_before_the_tween_starts_and_the_start_is_read_when_it_ends() {
-		Receiver r = Object();
+		Receiver r = NewReceiver();
 		easyEasing.MoveTo(r.gameObject, easyEasing.Params("position", new Vector3(4, 0, 0), "duration", 1f, "delay", 1f,
 			"onUpdate", "OnValue"));
 		Frames(2);
@@ -120,7 +120,7 @@ public class EasingTests {
 
 	[Fact]
 	public void OnComplete_goes_to_its_target_with_its_params_and_the_component_leaves_a_second_later() {
-		Receiver own = Object(), other = Object();
+		Receiver own = NewReceiver(), other = NewReceiver();
 		easyEasing.ValueTo(own.gameObject, easyEasing.Params("from", 0f, "to", 1f, "onUpdate", "OnValue",
 			"onUpdateTarget", other.gameObject, "onComplete", "OnDone", "onCompleteTarget", other.gameObject, "onCompleteParams", "done"));
 		Frames(7);
@@ -137,7 +137,7 @@ public class EasingTests {
 
 	[Fact]
 	public void PingPong_goes_back_and_forth_between_start_and_end() {
-		Receiver r = Object();
+		Receiver r = NewReceiver();
 		easyEasing.MoveTo(r.gameObject, easyEasing.Params("position", new Vector3(4, 0, 0), "duration", 0.5f,
 			"loopType", easyEasing.LoopType.pingPong, "onUpdate", "OnValue"));
 		Frames(13);
@@ -146,7 +146,7 @@ public class EasingTests {
 
 	[Fact]
 	public void Repeat_starts_over_from_the_same_start_each_pass() {
-		Receiver r = Object(1);
+		Receiver r = NewReceiver(1);
 		easyEasing.MoveBy(r.gameObject, easyEasing.Params("position", new Vector3(2, 0, 0), "duration", 0.5f,
 			"loopType", easyEasing.LoopType.repeat, "onUpdate", "OnValue"));
 		Frames(13);
