@@ -8,8 +8,8 @@ namespace ElleDor.EasyEasing
 	public class easyEasing : MonoBehaviour {
 		
 		/// <summary>
-		/// Shared by every easyEasing component. Entries are added in Launch and never removed
-		/// here, so old tables for the same object stay behind newer ones.
+		/// Shared by every easyEasing component. Entries are added in Launch and removed when
+		/// their component is destroyed.
 		/// </summary>
 		public static List<Hashtable> tweens = new List<Hashtable>();		//List of Tween Hashtables - Get this early to avoid MouseOver Objects & Strays.
 		
@@ -77,6 +77,11 @@ namespace ElleDor.EasyEasing
 			getEasingArguments();
 			// A snapshot taken at Awake that includes this tween's own table.
 			tweencount = tweens.Count;
+		}
+		
+		//Release this tween's table
+		void OnDestroy() {
+			tweens.Remove(tweenArgs);
 		}
 		
 		//Run at Initialization

@@ -142,6 +142,9 @@ namespace UnityEngine
 					component.gameObject.components.Remove(component);
 					behaviours.Remove(component as MonoBehaviour);
 					coroutines.RemoveAll(coroutine => coroutine.owner == component);
+					if(component is MonoBehaviour behaviour) {
+						Call(behaviour, "OnDestroy");
+					}
 				}
 			}
 		}
