@@ -23,8 +23,8 @@ namespace ElleDor.EasyEasing
 		
 		public int tweencount;												//Count of the number of current tweens.
 		
-		private easyEasing.EasingMethod ease;								//Delegated Easing Method for EasyEasing
-		private easyEasing.DoTween doTween;									//Delegated Tween Method
+		private EasingMethod ease;											//Delegated Easing Method for EasyEasing
+		private DoTween doTween;											//Delegated Tween Method
         /// <summary>
         /// Arguments are start value, total change, duration and progress from 0 to 1. Only the
         /// elastic curves use duration.
@@ -378,24 +378,24 @@ namespace ElleDor.EasyEasing
 		
 		public static float easeInSine(float b, float c, float d, float perc) {
 			// Example: perc 0 gives b and perc 1 gives b + c, since cos falls from 1 to 0.
-			return -c * (float)Mathf.Cos(perc/1 * (Mathf.PI/2)) + c + b;
+			return -c * Mathf.Cos(perc/1 * (Mathf.PI/2)) + c + b;
 		}
 		
 		public static float easeOutSine(float b, float c, float d, float perc) {
-			return c * (float)Mathf.Sin(perc/1 * (Mathf.PI/2)) + b;
+			return c * Mathf.Sin(perc/1 * (Mathf.PI/2)) + b;
 		}
 		
 		public static float easeInOutSine(float b, float c, float d, float perc) {
-			return -c/2 * ((float)Mathf.Cos((float)(Mathf.PI*perc)) - 1) + b;
+			return -c/2 * (Mathf.Cos(Mathf.PI*perc) - 1) + b;
 		}
 		
 		public static float easeInExpo(float b, float c, float d, float perc) {
 			// 2^-10 is not exactly zero, so perc 0 is special-cased to return exactly b.
-			return (perc == 0) ? b : c * (float)Mathf.Pow(2, 10 * (perc/1 - 1)) + b;
+			return (perc == 0) ? b : c * Mathf.Pow(2, 10 * (perc/1 - 1)) + b;
 		}
 		
 		public static float easeOutExpo(float b, float c, float d, float perc) {
-			return (perc == 1) ? b+c : c * (-(float)Mathf.Pow(2, -10 * perc/1) + 1) + b;
+			return (perc == 1) ? b+c : c * (-Mathf.Pow(2, -10 * perc/1) + 1) + b;
 		}
 		
 		public static float easeInOutExpo(float b, float c, float d, float perc) {
@@ -403,9 +403,9 @@ namespace ElleDor.EasyEasing
 			if (perc == 0) return b;
 			if (perc == 2) return b + c;
 			if (perc < 1) {
-				return c/2 * (float)Mathf.Pow(2, 10 * (perc - 1)) + b;
+				return c/2 * Mathf.Pow(2, 10 * (perc - 1)) + b;
 			}
-			return c/2 * (-(float)Mathf.Pow(2, -10 * --perc) + 2) + b;
+			return c/2 * (-Mathf.Pow(2, -10 * --perc) + 2) + b;
 		}
 		
 		public static float easeInElastic(float b, float c, float d, float perc) {
@@ -421,8 +421,8 @@ namespace ElleDor.EasyEasing
 			float a = c;
 			float s = p/4;
 			// The pre-decrement also shifts the perc used in the Sin below.
-			float postFix = a*(float)Mathf.Pow(2, 10 * --perc);
-			return -(postFix * (float) Mathf.Sin((perc*d-s)*(Mathf.PI*2) / p)) + b;
+			float postFix = a*Mathf.Pow(2, 10 * --perc);
+			return -(postFix * Mathf.Sin((perc*d-s)*(Mathf.PI*2) / p)) + b;
 		}
 		
 		public static float easeOutElastic(float b, float c, float d, float perc) {
@@ -435,7 +435,7 @@ namespace ElleDor.EasyEasing
 			float p = d * .3f;
 			float a = c;
 			float s = p/4;
-			return (a * (float)Mathf.Pow(2,-10 * perc) * (float) Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p ) + c + b);
+			return (a * Mathf.Pow(2,-10 * perc) * Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p ) + c + b);
 		}
 		
 		public static float easeInOutElastic(float b, float c, float d, float perc) {
@@ -450,11 +450,11 @@ namespace ElleDor.EasyEasing
 			float a = c;
 			float s = p/4;
 			if (perc < 1) {
-				float postFix = a*(float)Mathf.Pow(2,10 * --perc);
-				return -.5f * (postFix* (float) Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p )) + b;
+				float postFix = a*Mathf.Pow(2,10 * --perc);
+				return -.5f * (postFix* Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p )) + b;
 			}
-			float postFix2 = a*(float)Mathf.Pow(2,-10 * --perc);
-			return (float) (postFix2 * Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p )*.5f + c + b);
+			float postFix2 = a*Mathf.Pow(2,-10 * --perc);
+			return postFix2 * Mathf.Sin((perc*d-s)*(2*Mathf.PI) / p )*.5f + c + b;
 		}
 		
 		public static float easeInBounce(float b, float c, float d, float perc) {
