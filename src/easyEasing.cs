@@ -29,7 +29,7 @@ namespace ElleDor.EasyEasing
         /// Arguments are start value, total change, duration and progress from 0 to 1. Only the
         /// elastic curves use duration.
         /// </summary>
-        private delegate float EasingMethod(float start, float end, float Value, float percentage);
+        private delegate float EasingMethod(float start, float change, float duration, float percentage);
 		private delegate void DoTween();									//Delegated Tween
 		
 		private Hashtable tweenArgs;										//Tween Arguments
@@ -44,25 +44,25 @@ namespace ElleDor.EasyEasing
 				 float percentage = 0;										//Percentage of tween complete
 		
 		private  Vector3 startPosition;										//Move Tween Start
-        private  Vector3 endPosition;										//Move Tween End
+        private  Vector3 positionChange;									//Move Tween Change
         private  Vector3 currentPosition;									//Move Tween Current
 			    
 		private  Vector3 startScale;										//Scale Tween Start
-        private  Vector3 endScale;											//Scale Tween End
+        private  Vector3 scaleChange;										//Scale Tween Change
         private  Vector3 currentScale;										//Scale Tween Current
         
         private  Color startColor;											//ColorTween Start
-        private  Color endColor;											//ColorTween End
+        private  Color colorChange;											//ColorTween Change
         private  Color currentColor;										//ColorTween Current
         
         private  float startValue;											//ValueTween Start
-        private  float endValue;											//ValueTween End
+        private  float valueChange;											//ValueTween Change
         private  float currentValue;										//ValueTween Current
         
         private  LoopType looptype;											//Looping Type of Tween
         
         private  Vector3 startVector2;										//Vector2Tween Start
-		private  Vector3 endVector2; 										//Vector2Tween End
+		private  Vector3 vector2Change;										//Vector2Tween Change
 		private  Vector3 currentVector2;  									//Vector2Tween Current
 		
 /////////////////////////////////////////////////////////////////////////
@@ -643,12 +643,12 @@ namespace ElleDor.EasyEasing
 			
 			switch(functionSubType) {
 				case "to":
-					// The end fields hold the change, not the target. The easing functions add it
-					// to the start: start (1,0,0) to (4,0,0) stores (3,0,0).
-					endPosition = (Vector3) tweenArgs["position"] - startPosition;
+					// The Change fields hold the distance, not the target. The easing functions add
+					// it to the start: start (1,0,0) to (4,0,0) stores (3,0,0).
+					positionChange = (Vector3) tweenArgs["position"] - startPosition;
 					break;
 				case "by":
-					endPosition = (Vector3) tweenArgs["position"];
+					positionChange = (Vector3) tweenArgs["position"];
 					break;
 			}
 		}
@@ -658,10 +658,10 @@ namespace ElleDor.EasyEasing
 			startScale = this.transform.localScale;
 			switch(functionSubType) {
 				case "to":
-					endScale = (Vector3) tweenArgs["scale"] - startScale;
+					scaleChange = (Vector3) tweenArgs["scale"] - startScale;
 					break;
 				case "by":
-					endScale = (Vector3) tweenArgs["scale"];
+					scaleChange = (Vector3) tweenArgs["scale"];
 					break;
 			}
 		}
@@ -671,19 +671,19 @@ namespace ElleDor.EasyEasing
 			switch(tweenArgs["valueType"].ToString()) {
 				case "color":
 					startColor = (Color) tweenArgs["from"];
-					endColor = (Color) tweenArgs["to"] - (Color) tweenArgs["from"];
+					colorChange = (Color) tweenArgs["to"] - (Color) tweenArgs["from"];
 					break;
 				case "value":
 					// from and to must be boxed floats, Colors or Vector2s matching valueType, or
 					// the cast throws.
 					startValue = (float) tweenArgs["from"];
-					endValue = (float) tweenArgs["to"] - (float) tweenArgs["from"];
+					valueChange = (float) tweenArgs["to"] - (float) tweenArgs["from"];
 					break;
 				case "vector2":
 					// The Vector2 widens to a Vector3 with z = 0. The z field is then overwritten
 					// by "index" during the update.
 					startVector2 = (Vector2) tweenArgs["from"];
-                    endVector2 = (Vector2)tweenArgs["to"] - (Vector2)tweenArgs["from"];
+                    vector2Change = (Vector2)tweenArgs["to"] - (Vector2)tweenArgs["from"];
 					break;
 			}
 		}
@@ -704,9 +704,9 @@ namespace ElleDor.EasyEasing
 			}
 			
 			//Tween Calculation
-			currentPosition.x = ease (startPosition.x, endPosition.x, duration, percentage);
-			currentPosition.y = ease (startPosition.y, endPosition.y, duration, percentage);
-			currentPosition.z = ease (startPosition.z, endPosition.z, duration, percentage);
+			currentPosition.x = ease (startPosition.x, positionChange.x, duration, percentage);
+			currentPosition.y = ease (startPosition.y, positionChange.y, duration, percentage);
+			currentPosition.z = ease (startPosition.z, positionChange.z, duration, percentage);
 			// Written before doCallbacks runs, so onUpdate receives this frame's value. Any
 			// onUpdateParams the caller supplied is replaced.
 			tweenArgs["onUpdateParams"] = currentPosition;
@@ -719,9 +719,9 @@ namespace ElleDor.EasyEasing
 		}
 		
 		private void doScaleTween() {
-			currentScale.x = ease (startScale.x, endScale.x, duration, percentage);
-			currentScale.y = ease (startScale.y, endScale.y, duration, percentage);
-			currentScale.z = ease (startScale.z, endScale.z, duration, percentage);
+			currentScale.x = ease (startScale.x, scaleChange.x, duration, percentage);
+			currentScale.y = ease (startScale.y, scaleChange.y, duration, percentage);
+			currentScale.z = ease (startScale.z, scaleChange.z, duration, percentage);
 			tweenArgs["onUpdateParams"] = currentScale;
 			this.transform.localScale = currentScale;
 		}
@@ -729,19 +729,19 @@ namespace ElleDor.EasyEasing
 		private void doValueTween() {
 			switch(tweenArgs["valueType"].ToString()) {
 				case "color":
-					currentColor.r = ease (startColor.r, endColor.r, duration, percentage);
-					currentColor.g = ease (startColor.g, endColor.g, duration, percentage);
-					currentColor.b = ease (startColor.b, endColor.b, duration, percentage);
-					currentColor.a = ease (startColor.a, endColor.a, duration, percentage);
+					currentColor.r = ease (startColor.r, colorChange.r, duration, percentage);
+					currentColor.g = ease (startColor.g, colorChange.g, duration, percentage);
+					currentColor.b = ease (startColor.b, colorChange.b, duration, percentage);
+					currentColor.a = ease (startColor.a, colorChange.a, duration, percentage);
 					tweenArgs["onUpdateParams"] = currentColor;
 					break;
 				case "value":
-					currentValue = ease (startValue, endValue, duration, percentage);
+					currentValue = ease (startValue, valueChange, duration, percentage);
 					tweenArgs["onUpdateParams"] = currentValue;
 					break;
 				case "vector2":
-					currentVector2.x = ease (startVector2.x, endVector2.x, duration, percentage);
-					currentVector2.y = ease (startVector2.y, endVector2.y, duration, percentage);
+					currentVector2.x = ease (startVector2.x, vector2Change.x, duration, percentage);
+					currentVector2.y = ease (startVector2.y, vector2Change.y, duration, percentage);
 					// "index" must be present as a boxed float for vector2 tweens. It is passed
 					// through in z with the callback value.
 					currentVector2.z = (float) tweenArgs["index"];
